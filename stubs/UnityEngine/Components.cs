@@ -60,7 +60,6 @@ namespace UnityEngine
 	/// <summary>Orthographic only; screen (0,0) is the bottom left.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public static Camera main => GameObject.Find("Main Camera")?.camera;
 		float HalfWidth => orthographicSize * Screen.width / Screen.height;
