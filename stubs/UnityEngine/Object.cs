@@ -60,7 +60,7 @@ namespace UnityEngine
 		public void CancelInvoke() => Host.invokes.RemoveAll(p => p.owner == this);
 		public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
 		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Call(this, methodName));
-		public void StartCoroutine(IEnumerator routine) => Host.Run(new Host.Routine { owner = this, steps = routine });
+		public void StartCoroutine(IEnumerator routine) => Host.Begin(new Host.Routine { owner = this, steps = routine });
 	}
 
 	public sealed class GameObject : Object
