@@ -105,7 +105,7 @@ namespace UnityEngine
 
 		/// <summary>Active objects by name, or by a path "A/B" matched against the end of their hierarchy path.</summary>
 		public static GameObject Find(string name) =>
-			Host.Scene.FirstOrDefault(go => go.activeInHierarchy && (go.transform.Path == name || go.transform.Path.EndsWith("/" + name)));
+			Host.Scene.FirstOrDefault(go => go.activeInHierarchy && ("/" + go.transform.Path).EndsWith("/" + name));
 	}
 
 	/// <summary>World position is the parent's plus the local one; rotation and scale do not carry to children.</summary>
