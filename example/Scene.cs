@@ -150,7 +150,7 @@ public static class Scene
 		signFull.AddComponent<SpinCarousel>();
 		var signLimited = Make("CartelloLimited", town, new Vector3(0, 150, 1));
 		var title = Make("Title", town, new Vector3(0, 160, -1), false);
-		title.AddComponent<TextMesh>().text = "14 days of Love";
+		title.AddComponent<TextMesh>().text = "Title";
 		title.AddComponent<TextPulse>();
 
 		// The game card, its big screenshot, and the panels kept behind the town until shown.
