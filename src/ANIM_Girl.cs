@@ -54,9 +54,6 @@ public class ANIM_Girl : MonoBehaviour {
 		// Stopping once volume goes negative ends the fade.
 		if (GameLogic.audio.volume < 0) {
 			GameLogic.audio.Stop();
-			// This queues a second StartWedding besides the one from Start, so the wedding clip
-			// can play twice.
-			Invoke("StartWedding", 0.5f);
 			CancelInvoke("FadeOutBGM");
 		}
 	}

@@ -84,7 +84,7 @@ public class JsonSample : MonoBehaviour
         country = PlayerPrefs.GetString("YourCountry");
         device = "Android";
 
-        WWW www = new WWW("http://cloud.example/product/VD2014/apps.php?country=" + country + "&device=" + device + "&version=" + version);
+        WWW www = new WWW("https://cloud.example/product/VD2014/apps.php?country=" + country + "&device=" + device + "&version=" + version);
 
         float elapsedTime = 0.0f;
 
@@ -202,6 +202,7 @@ public class JsonSample : MonoBehaviour
 
                 AndroidJavaClass secureClass = new AndroidJavaClass("android.provider.Settings$Secure");
                 adid = secureClass.CallStatic<string>("getString", contentResolver, "android_id");
+                activity.Dispose(); contentResolver.Dispose(); secureClass.Dispose();
             }
             if (ifa_key != null
                 && ifa_key != string.Empty
@@ -227,6 +228,9 @@ public class JsonSample : MonoBehaviour
             yield return xz;
             if (xz.error != null)
             {
+                // Waits 10 s before trying the icons again
+                for (float waited = 0.0f; waited < 10.0f; waited += Time.deltaTime)
+                    yield return null;
                 StartCoroutine("TextureLoad");
                 yield break;
             }
@@ -288,6 +292,7 @@ public class JsonSample : MonoBehaviour
     private IEnumerator TESTA() {
 
 		StartCoroutine("CheckConnection");
+		yield return ping;
 
         if (ping.error != null)
         {
@@ -350,6 +355,7 @@ public class JsonSample : MonoBehaviour
     
       IEnumerator CheckConnection() {
     	
+    	pingKilled = false;
     	ping = new WWW ("http://www.google.com");
     	Invoke("KillRequest", 8);
     	yield return ping;
@@ -377,6 +383,7 @@ public class JsonSample : MonoBehaviour
     
     IEnumerator RicaricaJSON() {
         StartCoroutine("CheckConnection");
+		        yield return ping;
 		        if (ping.error != null)
 		        {
 		             Debug.Log("NO CONNECTION!");
@@ -392,7 +399,7 @@ public class JsonSample : MonoBehaviour
 		        country = PlayerPrefs.GetString("YourCountry");
 		        device = "Android";
 
-        WWW www = new WWW("http://cloud.example/product/VD2014/apps.php?country=" + country + "&device=" + device + "&version=" + version);
+        WWW www = new WWW("https://cloud.example/product/VD2014/apps.php?country=" + country + "&device=" + device + "&version=" + version);
 
         float elapsedTime = 0.0f;
 

@@ -105,13 +105,18 @@ public class LoadTest : MonoBehaviour {
 		write["protocol"] = PlayerPrefs.GetString("protocol"+appnum);
 		var saveTask = write.SaveAsync();
 		while(!saveTask.IsCompleted) yield return null;
+		// A failed save puts the slot back to 1, so the next resume sends it again.
+		if(saveTask.IsFaulted) {
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("CheckApp"+appnum,1);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+		}
 		yield return null;
 	}
 
 	/// <summary>
 	/// F12 wipes plain and obscured prefs, resetting every CheckApp state.
 	/// </summary>
-	void FixedUpdate() {
+	void Update() {
 		if(Input.GetKeyDown(KeyCode.F12)) {
 			Debug.Log("ALL ObscuredPrefs DELETED");
 			PlayerPrefs.DeleteAll();

@@ -80,7 +80,7 @@ public class ScrollingTxt : MonoBehaviour {
 	/// checking again, giving it time to reenter view.
 	/// </summary>
 	void CheckRenderer() {
-		if(!renderer.isVisible) {
+		if(!renderer.isVisible && texts.Count > 0) {
 			transform.localPosition = new Vector3(16f,transform.localPosition.y, transform.localPosition.z);
 			currentText++;
 			currentText = (int)Mathf.Repeat(currentText,texts.Count);

@@ -11,10 +11,12 @@ using Xunit;
 // The engine stand-in is one static world: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Serves stubs/server on a loopback port of its own; a path may be given another body, or null for 404.</summary>
+/// <summary>Serves stubs/server on a loopback port of its own; a path may be given another body, or null for 404.
+/// Requests are counted by path.</summary>
 static class Server
 {
 	public static readonly Dictionary<string, string> Overrides = new Dictionary<string, string>();
+	public static readonly Dictionary<string, int> Hits = new Dictionary<string, int>();
 	static readonly string root = Root(AppContext.BaseDirectory);
 	public static readonly string Address = Open();
 
@@ -36,6 +38,8 @@ static class Server
 			{
 				var context = listener.GetContext();
 				var path = context.Request.Url.AbsolutePath;
+				lock (Hits)
+					Hits[path] = Hits.GetValueOrDefault(path) + 1;
 				var file = Path.Combine(root, path.TrimStart('/'));
 				var body = Overrides.TryGetValue(path, out var text) ? text == null ? null : Encoding.UTF8.GetBytes(text)
 					: File.Exists(file) ? File.ReadAllBytes(file) : path == "/" ? new byte[0] : null;
@@ -66,6 +70,8 @@ public abstract class GameTest : IDisposable
 			Environment.SetEnvironmentVariable(name, null);
 		Environment.SetEnvironmentVariable("WWW_HOST", Server.Address);
 		Server.Overrides.Clear();
+		lock (Server.Hits)
+			Server.Hits.Clear();
 		Host.RegisterLevel(0, Scene.Build);
 	}
 

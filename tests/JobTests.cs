@@ -145,6 +145,7 @@ public class JobTests : GameTest
 		Assert.Equal(1, Find("Cigno_CUORE").renderer.material.color.a);
 		Assert.Equal(0, Find<SplineAnimator>("Pesce_OBJ").passedTime);
 		Assert.Equal(1, Find("Gamelogic").audio.volume);
+		Assert.Equal(1, Count("plays wedding_01"));
 	}
 
 	[Fact]

@@ -122,6 +122,22 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void AnInstallWhoseBackendSaveFailsIsSentAgainOnTheNextResume()
+	{
+		Saved(("CheckApp0", 1));
+		Start();
+		Directory.CreateDirectory("data/data/com.example.game1");
+		Environment.SetEnvironmentVariable("PARSE_DIR", "offline");
+		Host.Pause(false);
+		Host.Step(2);
+		Assert.Equal(1, PlayerPrefs.GetInt("CheckApp0"));
+		Environment.SetEnvironmentVariable("PARSE_DIR", null);
+		Host.Pause(false);
+		Assert.Equal(2, PlayerPrefs.GetInt("CheckApp0"));
+		Assert.Contains("\"nome\":\"Carousel of Hearts\"", File.ReadAllText("AppInstallate.jsonl"));
+	}
+
+	[Fact]
 	public void ANewYearWipesThePrefs()
 	{
 		PlayerPrefs.DeleteAll();
@@ -149,6 +165,29 @@ public class RuleTests : GameTest
 		Start();
 		Assert.True(Find("ErrorScreen").transform.position.z < 0);
 		Assert.Null(Catalogue.app_name[0]);
+	}
+
+	[Fact]
+	public void AConnectionCheckThatFailedOnceLeavesTheLaterPassingOnesAlone()
+	{
+		Server.Overrides["/"] = null;
+		Start(9);
+		Assert.True(Find("ErrorScreen").transform.position.z < 0);
+		Server.Overrides.Remove("/");
+		Host.Pause(true);
+		Host.Pause(false);
+		Host.Run(9);
+		Assert.True(Find("ErrorScreen").transform.position.z > 0);
+	}
+
+	[Fact]
+	public void AnIconThatFailsIsTriedAgainAfterTenSecondsNotEveryFrame()
+	{
+		Server.Overrides["/product/VD2014/icons/icon3.png"] = null;
+		Start(9);
+		Assert.Equal(1, Server.Hits["/product/VD2014/icons/icon3.png"]);
+		Host.Run(2);
+		Assert.Equal(2, Server.Hits["/product/VD2014/icons/icon3.png"]);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the game's backend client (Parse): SaveAsync keeps the object as one JSON line in
-// PARSE_DIR/<class name>.jsonl (the working folder when unset) and prints it.
+// PARSE_DIR/<class name>.jsonl (the working folder when unset) and prints it; a failed write
+// gives a faulted task, as a failed upload would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +21,14 @@ namespace Parse
 		public Task SaveAsync()
 		{
 			var line = JsonSerializer.Serialize(fields);
-			File.AppendAllText(Path.Combine(Environment.GetEnvironmentVariable("PARSE_DIR") ?? ".", className + ".jsonl"), line + "\n");
+			try
+			{
+				File.AppendAllText(Path.Combine(Environment.GetEnvironmentVariable("PARSE_DIR") ?? ".", className + ".jsonl"), line + "\n");
+			}
+			catch (IOException e)
+			{
+				return Task.FromException(e);
+			}
 			Console.WriteLine($"[backend] {className} saved {line}");
 			return Task.CompletedTask;
 		}
