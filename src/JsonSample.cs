@@ -49,10 +49,10 @@ public class JsonSample : MonoBehaviour
         selected_game_number = 1;
         for (int i = 0; i < limit; i++)
         {
-            GameObject gao = GameObject.Find("CubeInside" + i);
+            GameObject cubeInside = GameObject.Find("CubeInside" + i);
 
-            gao.renderer.material.mainTexture = loadingTex;
-            img_material[i] = gao;
+            cubeInside.renderer.material.mainTexture = loadingTex;
+            img_material[i] = cubeInside;
         }
         mesh_modalwindow.transform.position = new Vector3(0.8f, 2.5f, 15);
     }
@@ -130,9 +130,9 @@ public class JsonSample : MonoBehaviour
 
         LoadAlbumData(response);
 
-        foreach (Casella caos in caselle)
+        foreach (Casella casella in caselle)
         {
-            caos.CheckCasella();
+            casella.CheckCasella();
         }
         yield return true;
     }
@@ -181,9 +181,9 @@ public class JsonSample : MonoBehaviour
         }
 
         Casella[] caselle2 = GameObject.Find("Gamelogic").GetComponent<LoadTest>().caselle;
-        foreach (Casella caos in caselle2)
+        foreach (Casella casella in caselle2)
         {
-            caos.CheckCasella();
+            casella.CheckCasella();
         }
 
         for (int i = 0; i <= limit-1; i++)
@@ -224,9 +224,9 @@ public class JsonSample : MonoBehaviour
 		StartCoroutine("CheckConnection");
         for (int i = 0; i < limit; i++)
         {
-            WWW xz = new WWW(img_url[i]);
-            yield return xz;
-            if (xz.error != null)
+            WWW iconWww = new WWW(img_url[i]);
+            yield return iconWww;
+            if (iconWww.error != null)
             {
                 // Waits 10 s before trying the icons again
                 for (float waited = 0.0f; waited < 10.0f; waited += Time.deltaTime)
@@ -234,16 +234,16 @@ public class JsonSample : MonoBehaviour
                 StartCoroutine("TextureLoad");
                 yield break;
             }
-            if (xz.isDone)
+            if (iconWww.isDone)
             {
-                atlasDataa[i] = new Texture2D(xz.texture.width, xz.texture.height, TextureFormat.RGB24, false);
-                xz.LoadImageIntoTexture(atlasDataa[i]);
+                atlasDataa[i] = new Texture2D(iconWww.texture.width, iconWww.texture.height, TextureFormat.RGB24, false);
+                iconWww.LoadImageIntoTexture(atlasDataa[i]);
             }
-            if (xz.isDone)
+            if (iconWww.isDone)
             {
 				img_material[i].renderer.sharedMaterial.mainTexture = atlasDataa[i];
-                xz.Dispose();
-                xz = null;
+                iconWww.Dispose();
+                iconWww = null;
             }
         }
     }
@@ -311,22 +311,22 @@ public class JsonSample : MonoBehaviour
 
         mesh_modalwindow.transform.position = new Vector3(0.8f, 2.5f, -22);
         Client.SendEventHit("Azioni utente", "Visualizzato il gioco: " + app_name[selected_game_number], string.Empty, 1);
-		WWW nfreolo = new WWW (screenshot_url[selected_game_number]);
+		WWW screenshotWww = new WWW (screenshot_url[selected_game_number]);
 		mesh_gamename.text = app_name [selected_game_number];
 		mesh_downloadbtn.GetComponent<DownloadBtn> ().gameurl = app_url [selected_game_number];
 		mesh_downloadbtn.GetComponent<DownloadBtn> ().gamename = app_name [selected_game_number];
 		mesh_screenshot.renderer.enabled = false;
 		loadingimage.renderer.enabled = true;
-		yield return nfreolo;
+		yield return screenshotWww;
 		mesh_screenshot.renderer.enabled = true;
 		loadingimage.renderer.enabled = false;
 		
-		if(nfreolo.isDone){
-			atlasData = new Texture2D(nfreolo.texture.width, nfreolo.texture.height, TextureFormat.RGB24, false);
-			nfreolo.LoadImageIntoTexture(atlasData);
+		if(screenshotWww.isDone){
+			atlasData = new Texture2D(screenshotWww.texture.width, screenshotWww.texture.height, TextureFormat.RGB24, false);
+			screenshotWww.LoadImageIntoTexture(atlasData);
 			mesh_screenshot.renderer.sharedMaterial.mainTexture = atlasData;
-			nfreolo.Dispose();
-			nfreolo = null;
+			screenshotWww.Dispose();
+			screenshotWww = null;
 			if (screenshot_orient [selected_game_number] == "L") {
 				mesh_screenshot.transform.localRotation = Quaternion.Euler (0, 0, -90);
 				mesh_screenshot.transform.localScale = new Vector3 (1.05f, 0.91f, 2.068103f);
