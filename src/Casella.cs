@@ -107,10 +107,10 @@ public class Casella : MonoBehaviour
 		// Taps are ignored after a drag past the threshold, while walking, or while another tile's
 		// animation holds the lock.
 		if(scrolled<threshold && !GameObject.Find("Gamelogic").GetComponent<LoadTest>().isWalking && !GameObject.Find("CalendarBlock").GetComponent<CalendarScroller>().waitForAnimation) {
-			GameObject g = GameObject.Find("RitaglioRed");
-			g.transform.parent = null;
-			g.transform.position = new Vector3(transform.position.x,transform.position.y,-15);
-			g.transform.parent = GameObject.Find("PARALLAX_Top").transform;
+			GameObject redRitaglio = GameObject.Find("RitaglioRed");
+			redRitaglio.transform.parent = null;
+			redRitaglio.transform.position = new Vector3(transform.position.x,transform.position.y,-15);
+			redRitaglio.transform.parent = GameObject.Find("PARALLAX_Top").transform;
 			if(attiva)
 			{
 				if(GameObject.Find("Gamelogic").GetComponent<LoadTest>().reviewLock){
@@ -126,11 +126,11 @@ public class Casella : MonoBehaviour
 					Invoke("SimulateClick",0.3f);
 				} else {
 					cross.renderer.enabled = false;
-					GameObject g2 = (GameObject)Resources.Load("Animations/PREFAB_UnlockHeart");
-					GameObject rotate = GameObject.Find("PARALLAX_Top");
+					GameObject heartPrefab = (GameObject)Resources.Load("Animations/PREFAB_UnlockHeart");
+					GameObject parallaxTop = GameObject.Find("PARALLAX_Top");
 					for(int i = 0; i < 6; i++) {
-						GameObject g1 = (GameObject)Instantiate(g2, transform.position, Quaternion.identity);
-						g1.transform.parent = rotate.transform;
+						GameObject heart = (GameObject)Instantiate(heartPrefab, transform.position, Quaternion.identity);
+						heart.transform.parent = parallaxTop.transform;
 					}
 					audio.Play();
 					MainCheck();
