@@ -62,9 +62,8 @@ public class LoadTest : MonoBehaviour {
 		JsonSample json = Camera.main.GetComponent<JsonSample>();
 		// Assumes package_name and app_name hold at least 14 entries.
 		for(int i=0; i<14; ++i) {
-			object ototororoto = json.package_name[i];
 			string appname = json.app_name[i];
-			if(appname != string.Empty && appname != null && reviewLock == false && ExistCondition(ototororoto)) {
+			if(appname != string.Empty && appname != null && reviewLock == false && ExistCondition(json.package_name[i])) {
 				if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("CheckApp"+i) == 1) {
 					Debug.Log(appname+" IS NEWLY INSTALLED");
 					CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("CheckApp"+i,2);
