@@ -21,8 +21,8 @@ public class ScrollingTxt : MonoBehaviour {
 	}
 
 	void AlignText () {
-		Vector3 z = cam.ScreenToWorldPoint(new Vector3((Screen.width/2f),Screen.height,0));
-		parentObj.transform.position = new Vector3(z.x, z.y-1.4f, parentObj.transform.position.z);
+		Vector3 topCentre = cam.ScreenToWorldPoint(new Vector3((Screen.width/2f),Screen.height,0));
+		parentObj.transform.position = new Vector3(topCentre.x, topCentre.y-1.4f, parentObj.transform.position.z);
 	}
 	
 	IEnumerator RetrieveTexts () {
