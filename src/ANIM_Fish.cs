@@ -30,9 +30,8 @@ public class ANIM_Fish : MonoBehaviour {
 	void FixedUpdate () {
 	
 		fishAngle += 10;
-		// 0.01745329 converts degrees to radians; adding 10° per step makes a full bob every 36
-		// steps, with the height swinging 0.2 around 0.9.
-		FishSprite.transform.localPosition = new Vector3(-0.02f, Mathf.Cos(0.01745329f*fishAngle)/5+0.9f, 0.08f);
+		// Adding 10° per step makes a full bob every 36 steps, with the height swinging 0.2 around 0.9.
+		FishSprite.transform.localPosition = new Vector3(-0.02f, Mathf.Cos(Mathf.Deg2Rad*fishAngle)/5+0.9f, 0.08f);
 		Fish.renderer.material.mainTextureOffset += new Vector2(0.015f, 0);
 	}
 
